@@ -1,9 +1,7 @@
-using Autodesk.AutoCAD.Internal;
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Security.Principal;
-using static HsPolygonSegmentsDetail.HsScope;
 
 
 namespace HsPolygonSegmentsDetail
