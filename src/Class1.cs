@@ -569,7 +569,7 @@ namespace HsPolygonSegmentsDetail
         }
 
         /// <summary>
-        /// Each field is written five times per row without separators between fields.
+        /// Each row holds the five fields once, in the header's order, separated by commas.
         /// SaveSegmentsDetailsEnglish writes the same file path in the normal flow.
         /// </summary>
         public static void SaveSegmentsDetails(List<HsSegment> segments)
@@ -581,18 +581,7 @@ namespace HsPolygonSegmentsDetail
                 writer.WriteLine();
                 for (int i = 0; i < segments.Count; i++)
                 {
-                    for (int j = 0; j < 5; j++)
-                    {
-                        writer.Write($"{i + 1}");
-                        writer.Write(segments[i].strMainLabel ?? "");
-                        writer.Write(segments[i].strDetailLabel ?? "");
-                        writer.Write($"{segments[i].Length:F2}");
-                        writer.Write($"{segments[i].Azimuth:F6}");
-                        if (j < 4)
-                        {
-                            writer.Write(",");
-                        }
-                    }
+                    writer.Write($"{i + 1},{segments[i].strMainLabel},{segments[i].strDetailLabel},{segments[i].Length:F2},{segments[i].Azimuth:F6}");
                     writer.WriteLine();
                 }
             }

@@ -22,10 +22,6 @@ namespace HsPolygonSegmentsDetail
         public string strMainLabel { get; set; }                      // Main Direction Label string  ---> "North", "East", "South", "West"
         public string strDetailLabel { get; set; }                    // Detail Direction Label string ---> "northern", "eastern", "southern", "western"
 
-        /// <summary>
-        /// IntMainLabel must be assigned before GetMainDirectionStrLabel runs, because that method
-        /// reads the property and not its argument.
-        /// </summary>
         public HsSegment(
                                         HsPoint start
                                       , HsPoint end
@@ -123,13 +119,13 @@ namespace HsPolygonSegmentsDetail
         {
             string proper_direction = "";
             // Any label outside 0 to 3 leaves the result as an empty string.
-            if (IntMainLabel == 0)
+            if (intMainLabel == 0)
                 proper_direction = "شمالآ";                   // "north is northern"
-            else if (IntMainLabel == 1)
+            else if (intMainLabel == 1)
                 proper_direction = "شرقا";               // "east is eastern"
-            else if (IntMainLabel == 2)
+            else if (intMainLabel == 2)
                 proper_direction = "جنوبا";                  // "south is southern"
-            else if (IntMainLabel == 3)
+            else if (intMainLabel == 3)
                 proper_direction = "غربا";                    // "west is western"
 
             return proper_direction;
