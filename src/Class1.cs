@@ -19,7 +19,6 @@ namespace HsPolygonSegmentsDetail
         {
             HsPassword.GetRequestCode();
             HsPassword.ProduceLicenseCode();
-            double polyArea = 0.0;
 
             if (!Directory.Exists(@"C:\HSPrograms"))
             {
@@ -38,376 +37,7 @@ namespace HsPolygonSegmentsDetail
             if (userLic == HsPassword.licenseCode)
             {
             
-                Document doc = Application.DocumentManager.MdiActiveDocument;
-                Database db = doc.Database;
-                Editor ed = doc.Editor;
-
-                string layerName = "HS Segments Details";
-                List<HsSegment> segments = new List<HsSegment>();
-                List<HsPoint> lineCornerPoints = new List<HsPoint>();
-                double TotalLen = 0.0;
-                // The current text style is captured here and written back near the end. The
-                // command leaves TEXTSTYLE as it found it, provided it reaches that point.
-                var oldstyle = Application.GetSystemVariable("TEXTSTYLE");
-
-                // The layer is created and committed in its own transaction, so it exists before
-                // any entity below is assigned to it by name.
-                using (Transaction lt = db.TransactionManager.StartTransaction())
-                {
-                    LayerTable lyrTbl = lt.GetObject(db.LayerTableId, OpenMode.ForRead) as LayerTable;
-                    if (!lyrTbl.Has(layerName))
-                    {
-                        var lyrTblRec = new LayerTableRecord();
-                        // Colour index 82 is the layer colour. Circles and labels override it with
-                        // their own ColorIndex values.
-                        lyrTblRec.Color = Autodesk.AutoCAD.Colors.Color.FromColorIndex(Autodesk.AutoCAD.Colors.ColorMethod.ByAci, 82);
-                        lyrTblRec.Name = layerName;
-                        lyrTbl.UpgradeOpen();
-                        lyrTbl.Add(lyrTblRec);
-                        lt.AddNewlyCreatedDBObject(lyrTblRec, true);
-                    }
-                    lt.Commit();
-                }
-
-                using (Transaction myT = db.TransactionManager.StartTransaction())
-                {
-                    var typedValue = new TypedValue[1];
-                    typedValue.SetValue(new TypedValue((int)DxfCode.Start, "LWPOLYLINE"), 0);
-                    var filter = new SelectionFilter(typedValue);
-                    // The filter admits only LWPOLYLINE entities, so the Polyline cast below never
-                    // meets another entity type.
-                    var selRes = ed.GetSelection(filter);
-                    switch (selRes.Status)
-                    {
-                        case PromptStatus.OK:
-                            SelectionSet ss = selRes.Value;
-                            // An OK status implies at least one object, so this branch runs for
-                            // exactly one outline. Selecting two or more prints the count and
-                            // draws nothing.
-                            if (ss.Count <= 1)
-                            {
-                                BlockTable blkTbl = myT.GetObject(db.BlockTableId, OpenMode.ForRead) as BlockTable;
-                                BlockTableRecord blkTblRecord = myT.GetObject(blkTbl[BlockTableRecord.ModelSpace], OpenMode.ForWrite) as BlockTableRecord;
-                                foreach (SelectedObject selObj in ss)
-                                {
-                                    if (selObj != null)
-                                    {
-                                        // Only vertex positions are read. Bulges are ignored, so
-                                        // arc segments are measured as straight chords.
-                                        Polyline poly = myT.GetObject(selObj.ObjectId, OpenMode.ForRead) as Entity as Polyline;
-                                        List<HsPoint> polypoints = new List<HsPoint>();
-                                        int numStations = poly.NumberOfVertices;
-                                        for (int i = 0; i < numStations; i++)
-                                        {
-                                            double x = poly.GetPoint2dAt(i).X;
-                                            double y = poly.GetPoint2dAt(i).Y;
-                                            HsPoint hsPoint = new HsPoint(x, y);
-                                            polypoints.Add(hsPoint);
-                                        }
-                                        // The area is taken before any reordering. Its absolute
-                                        // value is what the deed text and the CSV report, whatever
-                                        // the vertex direction.
-                                        polyArea = Math.Abs(HsCompute.PolygonArea(polypoints));
-                                        // A positive shoelace sum means the vertices run
-                                        // counter-clockwise. Reversing makes them clockwise, which
-                                        // is the order the four user corners must also follow
-                                        // (checked below). Without this, the side-splitting would
-                                        // walk the boundary the wrong way.
-                                        if (HsCompute.PolygonArea(polypoints) > 0)
-                                        {
-                                            polypoints.Reverse();
-                                        }
-                                        // Vertices closer than the HsPoint grid compare equal. A
-                                        // repeated closing vertex is dropped so that no
-                                        // zero-length segment appears and the corner lookup cannot
-                                        // match twice.
-                                        if (polypoints[0].Equals(polypoints[polypoints.Count - 1]))
-                                        {
-                                            polypoints.RemoveAt(polypoints.Count - 1);
-                                        }
-                                        lineCornerPoints = new List<HsPoint>();
-                                        // The corners are asked for in the fixed order NW, NE, SE,
-                                        // SW. Everything downstream uses index 0..3 with that
-                                        // meaning.
-                                        for (int i = 0; i < 4; i++)
-                                        {
-
-                                            var dirPointOptions = new PromptPointOptions("");
-                                            if (i == 0)
-                                            {
-                                                dirPointOptions.Message = "\nSpecify first point (North West):";
-
-                                            }
-                                            else if (i == 1)
-                                            {
-                                                dirPointOptions.Message = "\nSpecify second point (North East):";
-
-                                            }
-                                            else if (i == 2)
-                                            {
-                                                dirPointOptions.Message = "\nSpecify third point (South East):";
-
-                                            }
-                                            else if (i == 3)
-                                            {
-                                                dirPointOptions.Message = "\nSpecify fourth point (South West):";
-
-                                            }
-                                            // The prompt status is not inspected. If the pick is
-                                            // cancelled, Value is still read as a point.
-                                            var dirPointResult = ed.GetPoint(dirPointOptions);
-                                            double x = dirPointResult.Value.X;
-                                            double y = dirPointResult.Value.Y;
-                                            HsPoint p = new HsPoint(x, y);
-                                            lineCornerPoints.Add(p);
-                                        }
-                                        // NW→NE→SE→SW on a map is clockwise, which gives a
-                                        // negative shoelace sum. A positive sum means the corners
-                                        // were picked in the wrong order, and the command stops
-                                        // before drawing anything.
-                                        if (HsCompute.PolygonArea(lineCornerPoints) > 0)
-                                        {
-                                            ed.WriteMessage("\n ----------------------------------");
-                                            ed.WriteMessage("\n points are not in clock wise order");
-                                            ed.WriteMessage("\n ----------------------------------");
-                                            return;
-                                        }
-                                        // Two equal corners would collapse a side to nothing.
-                                        // Every pair of the four corners is compared, six checks
-                                        // in all.
-                                        for (int i = 0; i < 4; i++)
-                                        {
-                                            for (int j = i + 1; j < 4; j++)
-                                            {
-                                                if (lineCornerPoints[i].Equals(lineCornerPoints[j]))
-                                                {
-                                                    ed.WriteMessage("\n --------------------------------------");
-                                                    ed.WriteMessage($"\n point {i + 1} and point {j + 1} are equal");
-                                                    ed.WriteMessage("\n --------------------------------------");
-                                                    return;
-                                                }
-                                            }
-                                        }
-
-                                        for (int i = 0; i < lineCornerPoints.Count; i++)
-                                        {
-                                            string s = "";
-                                            if (i == 0)
-                                            {
-                                                s = "North West";
-                                            }
-                                            else if (i == 1)
-                                            {
-                                                s = "North East";
-                                            }
-                                            else if (i == 2)
-                                            {
-                                                s = "South East";
-                                            }
-                                            else if (i == 3)
-                                            {
-                                                s = "South West";
-                                            }
-
-                                            ed.WriteMessage($"\n Point {s}:   X = {lineCornerPoints[i].X:F3}   Y = {lineCornerPoints[i].Y:F3}");
-                                        }
-                                        ed.WriteMessage("\n-----------------------------------------------------");
-                                        // Starting the ring at the NW corner makes the North side
-                                        // begin at index 0. The corners must coincide with
-                                        // polyline vertices, within the HsPoint grid, for the
-                                        // split to work.
-                                        List<HsPoint> polypoints2 = HsCompute.RotatePolygonStartToUserIntroducedPoint(polypoints, lineCornerPoints[0]);
-
-                                        for (int i = 0; i < polypoints2.Count; i++)
-                                        {
-                                            ed.WriteMessage($"\n Point {i + 1}:   X = {polypoints2[i].X:F3}   Y = {polypoints2[i].Y:F3}");
-                                        }
-                                        ed.WriteMessage("\n-----------------------------------------------------");
-
-                                        // The four corner lists become segments whose main label
-                                        // is the list index: 0 North, 1 East, 2 South, 3 West.
-                                        segments = HsCompute.CreateSegments(HsCompute.CreateListOfPointListsOfFourDirection(polypoints2,
-                                            lineCornerPoints[1], lineCornerPoints[2], lineCornerPoints[3]));
-
-                                        for (int i = 0; i < segments.Count; i++)
-                                        {
-                                            ed.WriteMessage($"\n Segment {i + 1}:   Main Direction = {segments[i].strMainLabel}   Direction = {segments[i].strDetailLabel}   Length = {segments[i].Length:F2}   Azimuth = {segments[i].Azimuth:F6}");
-                                        }
-                                        ed.WriteMessage("\n-----------------------------------------------------"); ;
-                                    }
-                                }
-                                // TotalLen is the perimeter. It sets the size of every marker and
-                                // label below, so the annotation scales with the parcel.
-                                TotalLen = 0.0;
-                                for (int i = 0; i < segments.Count; i++)
-                                {
-                                    TotalLen = TotalLen + segments[i].Length;
-                                }
-
-                                for (int i = 0; i < lineCornerPoints.Count; i++)
-                                {
-                                    var cirCorner = new Circle();
-                                    cirCorner.SetDatabaseDefaults();
-                                    cirCorner.Center = new Point3d(lineCornerPoints[i].X, lineCornerPoints[i].Y, 0);
-                                    // Example: a perimeter of 260 gives corner circles of radius
-                                    // 2.
-                                    cirCorner.Radius = TotalLen / 130.0;
-                                    cirCorner.Layer = layerName;
-                                    cirCorner.ColorIndex = 240;
-                                    blkTblRecord.AppendEntity(cirCorner);
-                                    myT.AddNewlyCreatedDBObject(cirCorner, true);
-                                }
-
-                                for (int i = 0; i < segments.Count; i++)
-                                {
-                                    double x1 = segments[i].Start.X;
-                                    double y1 = segments[i].Start.Y;
-                                    double x2 = segments[i].End.X;
-                                    double y2 = segments[i].End.Y;
-                                    var myLine = new Line(new Point3d(x1, y1, 0), new Point3d(x2, y2, 0));
-                                    myLine.SetDatabaseDefaults();
-
-                                    myLine.Layer = layerName;
-                                    blkTblRecord.AppendEntity(myLine);
-                                    myT.AddNewlyCreatedDBObject(myLine, true);
-                                }
-
-                                myT.Commit();
-
-                            }
-                            else
-                            {
-                                ed.WriteMessage($"\n Number of objects selected: {ss.Count}");
-                                return;
-                            }
-                            break;
-                        default:
-                            ed.WriteMessage("\n Number of objects selected: 0");
-                            return;
-                    }
-                }
-
-                // This second transaction reads segments, lineCornerPoints and TotalLen filled in
-                // by the first one. Every path that skips the first commit returns before reaching
-                // it.
-                using (Transaction myT = db.TransactionManager.StartTransaction())
-                {
-
-                    BlockTable blkTbl = myT.GetObject(db.BlockTableId, OpenMode.ForRead) as BlockTable;
-                    BlockTableRecord blkTblRecord = myT.GetObject(blkTbl[BlockTableRecord.ModelSpace], OpenMode.ForWrite) as BlockTableRecord;
-                    for (int i = 0; i < segments.Count; i++)
-                    {
-                        var txt = new DBText();
-
-                        txt.TextString = (i + 1).ToString();
-                        // Each number sits at its segment midpoint. The text height is the
-                        // perimeter divided by 180, so a 360 m outline gets 2 m numbers.
-                        double x = (segments[i].Start.X + segments[i].End.X) / 2.0;
-                        double y = (segments[i].Start.Y + segments[i].End.Y) / 2.0;
-                        txt.Position = new Point3d(x, y, 0);
-                        txt.Rotation = 0;
-                        txt.Layer = layerName;
-                        txt.ColorIndex = 142;
-                        txt.Height = TotalLen / 180.0;
-
-                        blkTblRecord.AppendEntity(txt);
-                        myT.AddNewlyCreatedDBObject(txt, true);
-
-                    }
-                    //NW=1 NE=2 SE=3 SW=4
-                    var nw = new DBText();
-                    nw.TextString = "NW";
-                    // The north labels are shifted left and up by 1% of the perimeter so they
-                    // clear the corner circle. The south labels below move down by 2% instead,
-                    // which keeps them outside the parcel.
-                    nw.Position = new Point3d((lineCornerPoints[0].X) - (TotalLen / 100.0), (lineCornerPoints[0].Y) + (TotalLen / 100.0), 0);
-                    nw.Rotation = 0;
-
-                    nw.Layer = layerName;
-                    nw.ColorIndex = 240;
-                    nw.Height = TotalLen / 130.0;
-                    blkTblRecord.AppendEntity(nw);
-                    myT.AddNewlyCreatedDBObject(nw, true);
-
-                    var ne = new DBText();
-                    ne.TextString = "NE";
-                    ne.Position = new Point3d((lineCornerPoints[1].X) - (TotalLen / 100.0), (lineCornerPoints[1].Y) + (TotalLen / 100.0), 0);
-                    ne.Rotation = 0;
-
-                    ne.Layer = layerName;
-                    ne.ColorIndex = 240;
-                    ne.Height = TotalLen / 130.0;
-                    blkTblRecord.AppendEntity(ne);
-                    myT.AddNewlyCreatedDBObject(ne, true);
-
-                    var se = new DBText();
-                    se.TextString = "SE";
-                    se.Position = new Point3d((lineCornerPoints[2].X) - (TotalLen / 100.0), (lineCornerPoints[2].Y) - (TotalLen / 50.0), 0);
-                    se.Rotation = 0;
-
-                    se.Layer = layerName;
-                    se.ColorIndex = 240;
-                    se.Height = TotalLen / 130.0;
-                    blkTblRecord.AppendEntity(se);
-                    myT.AddNewlyCreatedDBObject(se, true);
-
-                    var sw = new DBText();
-                    sw.TextString = "SW";
-                    sw.Position = new Point3d((lineCornerPoints[3].X) - (TotalLen / 100.0), (lineCornerPoints[3].Y) - (TotalLen / 50.0), 0);
-                    sw.Rotation = 0;
-
-                    sw.Layer = layerName;
-                    sw.ColorIndex = 240;
-                    sw.Height = TotalLen / 130.0;
-                    blkTblRecord.AppendEntity(sw);
-                    myT.AddNewlyCreatedDBObject(sw, true);
-
-                    // The style captured at the start is restored here. The return paths above
-                    // skip this line.
-                    Application.SetSystemVariable("TEXTSTYLE", oldstyle.ToString());
-                    ed.WriteMessage("\n  ----------------  HsPolygonSegmentsDetail Version 3.0  ----------------  ");
-                    ed.WriteMessage("\n  -----------------  Developed by Tallatia Zendania  -----------------  ");
-                    ed.WriteMessage("\n  -------------------------  www.Zendania.example  ------------------------ ");
-
-
-                    myT.Commit();
-                }
-
-
-
-
-
-
-                string folderPath = @"C:\HSPrograms\Export";
-                if (!Directory.Exists(folderPath))
-                {
-                    Directory.CreateDirectory(folderPath);
-                }
-                // The Export folder must exist before this call. The CSV and the .doc are
-                // overwritten on each run.
-                HsCompute.SaveSegmentsDetailsEnglish(segments, polyArea, TotalLen);
-
-
-                // The segments are turned into string rows, parsed back into info records, and
-                // grouped by main direction. Indexing [0]..[3] below assumes exactly four groups
-                // in North, East, South, West order.
-                List<List<HsSegmentInfo>> directionSegments = HsUtility.ListOfListOfsegments(HsUtility.BuildListOfSegmentsInfo(HsCompute.CreateArrayOfSegmentsInfoLikeCsvFile(segments)));
-
-                int num1 = directionSegments[0].Count;
-                int num2 = directionSegments[1].Count;
-                int num3 = directionSegments[2].Count;
-                int num4 = directionSegments[3].Count;
-
-                // The Persian heading takes the absolute area with two decimals. The four side
-                // descriptions follow in N, E, S, W order.
-                string s1 = string.Format("حدود ملک با مساحت {0:F2} مترمربع", polyArea);
-                string s2 = HsUtility.CreateFarsiText(directionSegments[0]);
-                string s3 = HsUtility.CreateFarsiText(directionSegments[1]);
-                string s4 = HsUtility.CreateFarsiText(directionSegments[2]);
-                string s5 = HsUtility.CreateFarsiText(directionSegments[3]);
-
-                HsWordFileCreator.CreateWordFile(@"C:\HSPrograms\Export\SegmentsDetails.doc", s1, s2, s3, s4, s5);
-                ed.WriteMessage("\nFiles saved in C:\\HSPrograms\\Export");
+                RunLicensedCommand();
             }
             else
             {
@@ -427,6 +57,385 @@ namespace HsPolygonSegmentsDetail
                 return;
             }
 
+        }
+
+        /// <summary>
+        /// The part of the command that runs behind the licence check.
+        /// </summary>
+        internal void RunLicensedCommand()
+        {
+            double polyArea = 0.0;
+
+            Document doc = Application.DocumentManager.MdiActiveDocument;
+            Database db = doc.Database;
+            Editor ed = doc.Editor;
+
+            string layerName = "HS Segments Details";
+            List<HsSegment> segments = new List<HsSegment>();
+            List<HsPoint> lineCornerPoints = new List<HsPoint>();
+            double TotalLen = 0.0;
+            // The current text style is captured here and written back near the end. The
+            // command leaves TEXTSTYLE as it found it, provided it reaches that point.
+            var oldstyle = Application.GetSystemVariable("TEXTSTYLE");
+
+            // The layer is created and committed in its own transaction, so it exists before
+            // any entity below is assigned to it by name.
+            using (Transaction lt = db.TransactionManager.StartTransaction())
+            {
+                LayerTable lyrTbl = lt.GetObject(db.LayerTableId, OpenMode.ForRead) as LayerTable;
+                if (!lyrTbl.Has(layerName))
+                {
+                    var lyrTblRec = new LayerTableRecord();
+                    // Colour index 82 is the layer colour. Circles and labels override it with
+                    // their own ColorIndex values.
+                    lyrTblRec.Color = Autodesk.AutoCAD.Colors.Color.FromColorIndex(Autodesk.AutoCAD.Colors.ColorMethod.ByAci, 82);
+                    lyrTblRec.Name = layerName;
+                    lyrTbl.UpgradeOpen();
+                    lyrTbl.Add(lyrTblRec);
+                    lt.AddNewlyCreatedDBObject(lyrTblRec, true);
+                }
+                lt.Commit();
+            }
+
+            using (Transaction myT = db.TransactionManager.StartTransaction())
+            {
+                var typedValue = new TypedValue[1];
+                typedValue.SetValue(new TypedValue((int)DxfCode.Start, "LWPOLYLINE"), 0);
+                var filter = new SelectionFilter(typedValue);
+                // The filter admits only LWPOLYLINE entities, so the Polyline cast below never
+                // meets another entity type.
+                var selRes = ed.GetSelection(filter);
+                switch (selRes.Status)
+                {
+                    case PromptStatus.OK:
+                        SelectionSet ss = selRes.Value;
+                        // An OK status implies at least one object, so this branch runs for
+                        // exactly one outline. Selecting two or more prints the count and
+                        // draws nothing.
+                        if (ss.Count <= 1)
+                        {
+                            BlockTable blkTbl = myT.GetObject(db.BlockTableId, OpenMode.ForRead) as BlockTable;
+                            BlockTableRecord blkTblRecord = myT.GetObject(blkTbl[BlockTableRecord.ModelSpace], OpenMode.ForWrite) as BlockTableRecord;
+                            foreach (SelectedObject selObj in ss)
+                            {
+                                if (selObj != null)
+                                {
+                                    // Only vertex positions are read. Bulges are ignored, so
+                                    // arc segments are measured as straight chords.
+                                    Polyline poly = myT.GetObject(selObj.ObjectId, OpenMode.ForRead) as Entity as Polyline;
+                                    List<HsPoint> polypoints = new List<HsPoint>();
+                                    int numStations = poly.NumberOfVertices;
+                                    for (int i = 0; i < numStations; i++)
+                                    {
+                                        double x = poly.GetPoint2dAt(i).X;
+                                        double y = poly.GetPoint2dAt(i).Y;
+                                        HsPoint hsPoint = new HsPoint(x, y);
+                                        polypoints.Add(hsPoint);
+                                    }
+                                    // The area is taken before any reordering. Its absolute
+                                    // value is what the deed text and the CSV report, whatever
+                                    // the vertex direction.
+                                    polyArea = Math.Abs(HsCompute.PolygonArea(polypoints));
+                                    // A positive shoelace sum means the vertices run
+                                    // counter-clockwise. Reversing makes them clockwise, which
+                                    // is the order the four user corners must also follow
+                                    // (checked below). Without this, the side-splitting would
+                                    // walk the boundary the wrong way.
+                                    if (HsCompute.PolygonArea(polypoints) > 0)
+                                    {
+                                        polypoints.Reverse();
+                                    }
+                                    // Vertices closer than the HsPoint grid compare equal. A
+                                    // repeated closing vertex is dropped so that no
+                                    // zero-length segment appears and the corner lookup cannot
+                                    // match twice.
+                                    if (polypoints[0].Equals(polypoints[polypoints.Count - 1]))
+                                    {
+                                        polypoints.RemoveAt(polypoints.Count - 1);
+                                    }
+                                    lineCornerPoints = new List<HsPoint>();
+                                    // The corners are asked for in the fixed order NW, NE, SE,
+                                    // SW. Everything downstream uses index 0..3 with that
+                                    // meaning.
+                                    for (int i = 0; i < 4; i++)
+                                    {
+
+                                        var dirPointOptions = new PromptPointOptions("");
+                                        if (i == 0)
+                                        {
+                                            dirPointOptions.Message = "\nSpecify first point (North West):";
+
+                                        }
+                                        else if (i == 1)
+                                        {
+                                            dirPointOptions.Message = "\nSpecify second point (North East):";
+
+                                        }
+                                        else if (i == 2)
+                                        {
+                                            dirPointOptions.Message = "\nSpecify third point (South East):";
+
+                                        }
+                                        else if (i == 3)
+                                        {
+                                            dirPointOptions.Message = "\nSpecify fourth point (South West):";
+
+                                        }
+                                        // The prompt status is not inspected. If the pick is
+                                        // cancelled, Value is still read as a point.
+                                        var dirPointResult = ed.GetPoint(dirPointOptions);
+                                        double x = dirPointResult.Value.X;
+                                        double y = dirPointResult.Value.Y;
+                                        HsPoint p = new HsPoint(x, y);
+                                        lineCornerPoints.Add(p);
+                                    }
+                                    // NW→NE→SE→SW on a map is clockwise, which gives a
+                                    // negative shoelace sum. A positive sum means the corners
+                                    // were picked in the wrong order, and the command stops
+                                    // before drawing anything.
+                                    if (HsCompute.PolygonArea(lineCornerPoints) > 0)
+                                    {
+                                        ed.WriteMessage("\n ----------------------------------");
+                                        ed.WriteMessage("\n points are not in clock wise order");
+                                        ed.WriteMessage("\n ----------------------------------");
+                                        return;
+                                    }
+                                    // Two equal corners would collapse a side to nothing.
+                                    // Every pair of the four corners is compared, six checks
+                                    // in all.
+                                    for (int i = 0; i < 4; i++)
+                                    {
+                                        for (int j = i + 1; j < 4; j++)
+                                        {
+                                            if (lineCornerPoints[i].Equals(lineCornerPoints[j]))
+                                            {
+                                                ed.WriteMessage("\n --------------------------------------");
+                                                ed.WriteMessage($"\n point {i + 1} and point {j + 1} are equal");
+                                                ed.WriteMessage("\n --------------------------------------");
+                                                return;
+                                            }
+                                        }
+                                    }
+
+                                    for (int i = 0; i < lineCornerPoints.Count; i++)
+                                    {
+                                        string s = "";
+                                        if (i == 0)
+                                        {
+                                            s = "North West";
+                                        }
+                                        else if (i == 1)
+                                        {
+                                            s = "North East";
+                                        }
+                                        else if (i == 2)
+                                        {
+                                            s = "South East";
+                                        }
+                                        else if (i == 3)
+                                        {
+                                            s = "South West";
+                                        }
+
+                                        ed.WriteMessage($"\n Point {s}:   X = {lineCornerPoints[i].X:F3}   Y = {lineCornerPoints[i].Y:F3}");
+                                    }
+                                    ed.WriteMessage("\n-----------------------------------------------------");
+                                    // Starting the ring at the NW corner makes the North side
+                                    // begin at index 0. The corners must coincide with
+                                    // polyline vertices, within the HsPoint grid, for the
+                                    // split to work.
+                                    List<HsPoint> polypoints2 = HsCompute.RotatePolygonStartToUserIntroducedPoint(polypoints, lineCornerPoints[0]);
+
+                                    for (int i = 0; i < polypoints2.Count; i++)
+                                    {
+                                        ed.WriteMessage($"\n Point {i + 1}:   X = {polypoints2[i].X:F3}   Y = {polypoints2[i].Y:F3}");
+                                    }
+                                    ed.WriteMessage("\n-----------------------------------------------------");
+
+                                    // The four corner lists become segments whose main label
+                                    // is the list index: 0 North, 1 East, 2 South, 3 West.
+                                    segments = HsCompute.CreateSegments(HsCompute.CreateListOfPointListsOfFourDirection(polypoints2,
+                                        lineCornerPoints[1], lineCornerPoints[2], lineCornerPoints[3]));
+
+                                    for (int i = 0; i < segments.Count; i++)
+                                    {
+                                        ed.WriteMessage($"\n Segment {i + 1}:   Main Direction = {segments[i].strMainLabel}   Direction = {segments[i].strDetailLabel}   Length = {segments[i].Length:F2}   Azimuth = {segments[i].Azimuth:F6}");
+                                    }
+                                    ed.WriteMessage("\n-----------------------------------------------------"); ;
+                                }
+                            }
+                            // TotalLen is the perimeter. It sets the size of every marker and
+                            // label below, so the annotation scales with the parcel.
+                            TotalLen = 0.0;
+                            for (int i = 0; i < segments.Count; i++)
+                            {
+                                TotalLen = TotalLen + segments[i].Length;
+                            }
+
+                            for (int i = 0; i < lineCornerPoints.Count; i++)
+                            {
+                                var cirCorner = new Circle();
+                                cirCorner.SetDatabaseDefaults();
+                                cirCorner.Center = new Point3d(lineCornerPoints[i].X, lineCornerPoints[i].Y, 0);
+                                // Example: a perimeter of 260 gives corner circles of radius
+                                // 2.
+                                cirCorner.Radius = TotalLen / 130.0;
+                                cirCorner.Layer = layerName;
+                                cirCorner.ColorIndex = 240;
+                                blkTblRecord.AppendEntity(cirCorner);
+                                myT.AddNewlyCreatedDBObject(cirCorner, true);
+                            }
+
+                            for (int i = 0; i < segments.Count; i++)
+                            {
+                                double x1 = segments[i].Start.X;
+                                double y1 = segments[i].Start.Y;
+                                double x2 = segments[i].End.X;
+                                double y2 = segments[i].End.Y;
+                                var myLine = new Line(new Point3d(x1, y1, 0), new Point3d(x2, y2, 0));
+                                myLine.SetDatabaseDefaults();
+
+                                myLine.Layer = layerName;
+                                blkTblRecord.AppendEntity(myLine);
+                                myT.AddNewlyCreatedDBObject(myLine, true);
+                            }
+
+                            myT.Commit();
+
+                        }
+                        else
+                        {
+                            ed.WriteMessage($"\n Number of objects selected: {ss.Count}");
+                            return;
+                        }
+                        break;
+                    default:
+                        ed.WriteMessage("\n Number of objects selected: 0");
+                        return;
+                }
+            }
+
+            // This second transaction reads segments, lineCornerPoints and TotalLen filled in
+            // by the first one. Every path that skips the first commit returns before reaching
+            // it.
+            using (Transaction myT = db.TransactionManager.StartTransaction())
+            {
+
+                BlockTable blkTbl = myT.GetObject(db.BlockTableId, OpenMode.ForRead) as BlockTable;
+                BlockTableRecord blkTblRecord = myT.GetObject(blkTbl[BlockTableRecord.ModelSpace], OpenMode.ForWrite) as BlockTableRecord;
+                for (int i = 0; i < segments.Count; i++)
+                {
+                    var txt = new DBText();
+
+                    txt.TextString = (i + 1).ToString();
+                    // Each number sits at its segment midpoint. The text height is the
+                    // perimeter divided by 180, so a 360 m outline gets 2 m numbers.
+                    double x = (segments[i].Start.X + segments[i].End.X) / 2.0;
+                    double y = (segments[i].Start.Y + segments[i].End.Y) / 2.0;
+                    txt.Position = new Point3d(x, y, 0);
+                    txt.Rotation = 0;
+                    txt.Layer = layerName;
+                    txt.ColorIndex = 142;
+                    txt.Height = TotalLen / 180.0;
+
+                    blkTblRecord.AppendEntity(txt);
+                    myT.AddNewlyCreatedDBObject(txt, true);
+
+                }
+                //NW=1 NE=2 SE=3 SW=4
+                var nw = new DBText();
+                nw.TextString = "NW";
+                // The north labels are shifted left and up by 1% of the perimeter so they
+                // clear the corner circle. The south labels below move down by 2% instead,
+                // which keeps them outside the parcel.
+                nw.Position = new Point3d((lineCornerPoints[0].X) - (TotalLen / 100.0), (lineCornerPoints[0].Y) + (TotalLen / 100.0), 0);
+                nw.Rotation = 0;
+
+                nw.Layer = layerName;
+                nw.ColorIndex = 240;
+                nw.Height = TotalLen / 130.0;
+                blkTblRecord.AppendEntity(nw);
+                myT.AddNewlyCreatedDBObject(nw, true);
+
+                var ne = new DBText();
+                ne.TextString = "NE";
+                ne.Position = new Point3d((lineCornerPoints[1].X) - (TotalLen / 100.0), (lineCornerPoints[1].Y) + (TotalLen / 100.0), 0);
+                ne.Rotation = 0;
+
+                ne.Layer = layerName;
+                ne.ColorIndex = 240;
+                ne.Height = TotalLen / 130.0;
+                blkTblRecord.AppendEntity(ne);
+                myT.AddNewlyCreatedDBObject(ne, true);
+
+                var se = new DBText();
+                se.TextString = "SE";
+                se.Position = new Point3d((lineCornerPoints[2].X) - (TotalLen / 100.0), (lineCornerPoints[2].Y) - (TotalLen / 50.0), 0);
+                se.Rotation = 0;
+
+                se.Layer = layerName;
+                se.ColorIndex = 240;
+                se.Height = TotalLen / 130.0;
+                blkTblRecord.AppendEntity(se);
+                myT.AddNewlyCreatedDBObject(se, true);
+
+                var sw = new DBText();
+                sw.TextString = "SW";
+                sw.Position = new Point3d((lineCornerPoints[3].X) - (TotalLen / 100.0), (lineCornerPoints[3].Y) - (TotalLen / 50.0), 0);
+                sw.Rotation = 0;
+
+                sw.Layer = layerName;
+                sw.ColorIndex = 240;
+                sw.Height = TotalLen / 130.0;
+                blkTblRecord.AppendEntity(sw);
+                myT.AddNewlyCreatedDBObject(sw, true);
+
+                // The style captured at the start is restored here. The return paths above
+                // skip this line.
+                Application.SetSystemVariable("TEXTSTYLE", oldstyle.ToString());
+                ed.WriteMessage("\n  ----------------  HsPolygonSegmentsDetail Version 3.0  ----------------  ");
+                ed.WriteMessage("\n  -----------------  Developed by Tallatia Zendania  -----------------  ");
+                ed.WriteMessage("\n  -------------------------  www.Zendania.example  ------------------------ ");
+
+
+                myT.Commit();
+            }
+
+
+
+
+
+
+            string folderPath = @"C:\HSPrograms\Export";
+            if (!Directory.Exists(folderPath))
+            {
+                Directory.CreateDirectory(folderPath);
+            }
+            // The Export folder must exist before this call. The CSV and the .doc are
+            // overwritten on each run.
+            HsCompute.SaveSegmentsDetailsEnglish(segments, polyArea, TotalLen);
+
+
+            // The segments are turned into string rows, parsed back into info records, and
+            // grouped by main direction. Indexing [0]..[3] below assumes exactly four groups
+            // in North, East, South, West order.
+            List<List<HsSegmentInfo>> directionSegments = HsUtility.ListOfListOfsegments(HsUtility.BuildListOfSegmentsInfo(HsCompute.CreateArrayOfSegmentsInfoLikeCsvFile(segments)));
+
+            int num1 = directionSegments[0].Count;
+            int num2 = directionSegments[1].Count;
+            int num3 = directionSegments[2].Count;
+            int num4 = directionSegments[3].Count;
+
+            // The Persian heading takes the absolute area with two decimals. The four side
+            // descriptions follow in N, E, S, W order.
+            string s1 = string.Format("حدود ملک با مساحت {0:F2} مترمربع", polyArea);
+            string s2 = HsUtility.CreateFarsiText(directionSegments[0]);
+            string s3 = HsUtility.CreateFarsiText(directionSegments[1]);
+            string s4 = HsUtility.CreateFarsiText(directionSegments[2]);
+            string s5 = HsUtility.CreateFarsiText(directionSegments[3]);
+
+            HsWordFileCreator.CreateWordFile(@"C:\HSPrograms\Export\SegmentsDetails.doc", s1, s2, s3, s4, s5);
+            ed.WriteMessage("\nFiles saved in C:\\HSPrograms\\Export");
         }
 
     }
