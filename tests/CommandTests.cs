@@ -53,7 +53,9 @@ namespace HsPolygonSegmentsDetail.Tests
             Assert.Contains("Area = 120\n", csv);
             Assert.Contains("Perimeter = 41.54", csv);
             Assert.Contains("1, North, northern, 5.39, 68.198591", csv);
+            Assert.Contains("2, North, northern, 5.39, 111.801409", csv);
             Assert.Contains("3, East, eastern, 10.00, 180.000000", csv);
+            Assert.Contains("4, South, southern, 5.39, 248.198591", csv);
             Assert.Contains("5, South, southern, 5.39, 291.801409", csv);
             Assert.Contains("6, West, western, 10.00, 0.000000", csv);
 
