@@ -181,9 +181,13 @@ namespace HsPolygonSegmentsDetail
                                             dirPointOptions.Message = "\nSpecify fourth point (South West):";
 
                                         }
-                                        // The prompt status is not inspected. If the pick is
-                                        // cancelled, Value is still read as a point.
+                                        // A cancelled pick ends the command before anything
+                                        // is drawn.
                                         var dirPointResult = ed.GetPoint(dirPointOptions);
+                                        if (dirPointResult.Status != PromptStatus.OK)
+                                        {
+                                            return;
+                                        }
                                         double x = dirPointResult.Value.X;
                                         double y = dirPointResult.Value.Y;
                                         HsPoint p = new HsPoint(x, y);
@@ -216,6 +220,18 @@ namespace HsPolygonSegmentsDetail
                                             }
                                         }
                                     }
+                                    // The split below needs each corner to coincide with a
+                                    // polyline vertex, within the HsPoint grid.
+                                    for (int i = 0; i < 4; i++)
+                                    {
+                                        if (!polypoints.Contains(lineCornerPoints[i]))
+                                        {
+                                            ed.WriteMessage("\n --------------------------------------");
+                                            ed.WriteMessage($"\n point {i + 1} is not a vertex of the polyline");
+                                            ed.WriteMessage("\n --------------------------------------");
+                                            return;
+                                        }
+                                    }
 
                                     for (int i = 0; i < lineCornerPoints.Count; i++)
                                     {
@@ -241,9 +257,7 @@ namespace HsPolygonSegmentsDetail
                                     }
                                     ed.WriteMessage("\n-----------------------------------------------------");
                                     // Starting the ring at the NW corner makes the North side
-                                    // begin at index 0. The corners must coincide with
-                                    // polyline vertices, within the HsPoint grid, for the
-                                    // split to work.
+                                    // begin at index 0. Each corner is a vertex, checked above.
                                     List<HsPoint> polypoints2 = HsCompute.RotatePolygonStartToUserIntroducedPoint(polypoints, lineCornerPoints[0]);
 
                                     for (int i = 0; i < polypoints2.Count; i++)

@@ -80,7 +80,8 @@ namespace Autodesk.AutoCAD.EditorInput
     public enum PromptStatus
     {
         OK,
-        Error
+        Error,
+        Cancel
     }
 
     public class SelectionFilter
@@ -148,8 +149,10 @@ namespace Autodesk.AutoCAD.EditorInput
 
     public class PromptPointResult : PromptResult
     {
-        /// <summary>An answer that is not a point <c>x,y</c> leaves the origin here, as a cancelled pick does.</summary>
+        /// <summary>An answer that is not a point <c>x,y</c> is a cancelled pick: status Cancel, the origin here.</summary>
         public Point3d Value { get; internal set; }
+
+        public PromptStatus Status { get; internal set; } = PromptStatus.Cancel;
     }
 
     public class Editor
@@ -182,6 +185,7 @@ namespace Autodesk.AutoCAD.EditorInput
                 && double.TryParse(xy[1], NumberStyles.Float, CultureInfo.InvariantCulture, out double y))
             {
                 result.Value = new Point3d(x, y, 0);
+                result.Status = PromptStatus.OK;
             }
             return result;
         }

@@ -77,6 +77,8 @@ namespace HsPolygonSegmentsDetail.Tests
 
             Expect("points are not in clock wise order", 1, "0,10", "0,0", "10,0", "10,10");
             Expect("point 1 and point 2 are equal", 1, "0,10", "0,10", "10,0", "0,0");
+            Expect("point 2 is not a vertex of the polyline", 1, "0,10", "10,11", "10,0", "0,0");
+            Expect("Specify fourth point", 1, "0,10", "10,10", "10,0", "");
             Expect("Number of objects selected: 2", 2, cornersClockwise);
             Expect("Number of objects selected: 0", 0, cornersClockwise);
         }
