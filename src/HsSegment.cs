@@ -1,6 +1,3 @@
-using Autodesk.AutoCAD.DatabaseServices;
-using Autodesk.AutoCAD.EditorInput;
-using Autodesk.AutoCAD.Geometry;
 using System;
 
 namespace HsPolygonSegmentsDetail
@@ -27,10 +24,8 @@ namespace HsPolygonSegmentsDetail
                                       , HsPoint end
                                       , int intMainLabel)
         {
-            // Copies the points into new HsPoint instances so the segment does not share point
-            // objects with the caller.
-            Start = new HsPoint(start.X, start.Y);
-            End = new HsPoint(end.X, end.Y);
+            Start = start;
+            End = end;
             Azimuth = GetAzimuth(start, end);
             Length = GetLength(start, end);
             IntMainLabel = intMainLabel;

@@ -122,7 +122,7 @@ namespace HsPolygonSegmentsDetail
                                 {
                                     // Only vertex positions are read. Bulges are ignored, so
                                     // arc segments are measured as straight chords.
-                                    Polyline poly = myT.GetObject(selObj.ObjectId, OpenMode.ForRead) as Entity as Polyline;
+                                    Polyline poly = myT.GetObject(selObj.ObjectId, OpenMode.ForRead) as Polyline;
                                     List<HsPoint> polypoints = new List<HsPoint>();
                                     int numStations = poly.NumberOfVertices;
                                     for (int i = 0; i < numStations; i++)
@@ -258,24 +258,24 @@ namespace HsPolygonSegmentsDetail
                                     ed.WriteMessage("\n-----------------------------------------------------");
                                     // Starting the ring at the NW corner makes the North side
                                     // begin at index 0. Each corner is a vertex, checked above.
-                                    List<HsPoint> polypoints2 = HsCompute.RotatePolygonStartToUserIntroducedPoint(polypoints, lineCornerPoints[0]);
+                                    List<HsPoint> polypointsFromNorthWest = HsCompute.RotatePolygonStartToUserIntroducedPoint(polypoints, lineCornerPoints[0]);
 
-                                    for (int i = 0; i < polypoints2.Count; i++)
+                                    for (int i = 0; i < polypointsFromNorthWest.Count; i++)
                                     {
-                                        ed.WriteMessage($"\n Point {i + 1}:   X = {polypoints2[i].X:F3}   Y = {polypoints2[i].Y:F3}");
+                                        ed.WriteMessage($"\n Point {i + 1}:   X = {polypointsFromNorthWest[i].X:F3}   Y = {polypointsFromNorthWest[i].Y:F3}");
                                     }
                                     ed.WriteMessage("\n-----------------------------------------------------");
 
                                     // The four corner lists become segments whose main label
                                     // is the list index: 0 North, 1 East, 2 South, 3 West.
-                                    segments = HsCompute.CreateSegments(HsCompute.CreateListOfPointListsOfFourDirection(polypoints2,
+                                    segments = HsCompute.CreateSegments(HsCompute.CreateListOfPointListsOfFourDirection(polypointsFromNorthWest,
                                         lineCornerPoints[1], lineCornerPoints[2], lineCornerPoints[3]));
 
                                     for (int i = 0; i < segments.Count; i++)
                                     {
                                         ed.WriteMessage($"\n Segment {i + 1}:   Main Direction = {segments[i].strMainLabel}   Direction = {segments[i].strDetailLabel}   Length = {segments[i].Length:F2}   Azimuth = {segments[i].Azimuth:F6}");
                                     }
-                                    ed.WriteMessage("\n-----------------------------------------------------"); ;
+                                    ed.WriteMessage("\n-----------------------------------------------------");
                                 }
                             }
                             // TotalLen is the perimeter. It sets the size of every marker and
@@ -434,11 +434,6 @@ namespace HsPolygonSegmentsDetail
             // grouped by main direction. Indexing [0]..[3] below assumes exactly four groups
             // in North, East, South, West order.
             List<List<HsSegmentInfo>> directionSegments = HsUtility.ListOfListOfsegments(HsUtility.BuildListOfSegmentsInfo(HsCompute.CreateArrayOfSegmentsInfoLikeCsvFile(segments)));
-
-            int num1 = directionSegments[0].Count;
-            int num2 = directionSegments[1].Count;
-            int num3 = directionSegments[2].Count;
-            int num4 = directionSegments[3].Count;
 
             // The Persian heading takes the absolute area with two decimals. The four side
             // descriptions follow in N, E, S, W order.
