@@ -221,20 +221,17 @@ namespace HsPolygonSegmentsDetail
         {
 
                 string str_final_result = "که ";
-                string main_part = "";
                 string str_northern_segments = "";
                 string str_eastern_segments = "";
                 string str_southern_segments = "";
                 string str_western_segments = "";
 
-                // The northern text goes into main_part, while str_northern_segments stays empty.
-                // Both appear in the final concatenation in this order.
                 if (segmentsSeparated[0].Count >= 1)
                 {
                     if (segmentsSeparated[0].Count == 1)
                     {
                         string northernPlace = HsOrdinal.ProduceOrdinalFarsi(segmentsSeparated[0][0].index + 1);
-                        main_part = ' '+"قسمت" + ' ' + northernPlace + ' ' + "آن شمالی است" + ' ';
+                        str_northern_segments = ' ' + "قسمت" + ' ' + northernPlace + ' ' + "آن شمالی است" + ' ';
                     }
                     else
                     {
@@ -255,7 +252,7 @@ namespace HsPolygonSegmentsDetail
                                 northernPlace = northernPlace + ' ' + "و" + ' ' + ord;
                             }
                         }
-                        main_part = ' ' + northernPlace + ' ' + "آن شمالی هستند" + ' ';
+                        str_northern_segments = ' ' + northernPlace + ' ' + "آن شمالی هستند" + ' ';
                     }
                 }
                 if (segmentsSeparated[1].Count >= 1)
@@ -337,7 +334,7 @@ namespace HsPolygonSegmentsDetail
                     }
                 }
 
-                str_final_result = str_final_result + main_part + str_northern_segments + str_eastern_segments + str_southern_segments + str_western_segments ;
+                str_final_result = str_final_result + str_northern_segments + str_eastern_segments + str_southern_segments + str_western_segments ;
 
 
            return str_final_result;
